@@ -159,8 +159,8 @@ namespace ProgressQuestMetro.Model
         [DataMember] public DateTime? LastUpdateTime { get; set; }
 
         /// <summary>
-        /// Singly linked chain of nodes serialized through its head node. Enqueue adds at the head,
-        /// so Dequeue and Peek return the most recently enqueued value.
+        /// Singly linked chain of nodes serialized through its head node. Enqueue adds at the tail,
+        /// so Dequeue and Peek return the oldest value.
         /// </summary>
         [DataContract]
         public class MyQueue<T>
@@ -200,7 +200,16 @@ namespace ProgressQuestMetro.Model
 
             public void Enqueue( T value )
             {
-                Current = new Node< T > {Next = Current, Value = value};
+                var node = new Node< T > {Value = value};
+                if( Current == null )
+                {
+                    Current = node;
+                    return;
+                }
+                Node< T > tail = Current;
+                while( tail.Next != null )
+                    tail = tail.Next;
+                tail.Next = node;
             }
 
             public T Peek()
