@@ -38,9 +38,9 @@ namespace ProgressQuestMetro
         {
             var vm = (NewGuyViewModel)DataContext;
             vm.TraitsVM.Level = 1;
-            // Starting maximum is a random 0 to 7 plus CON modulo 6, so CON 14 gives 2 to 9.
-            vm.StatsVM.HPMax = AppService.Random.Next(8) + vm.StatsVM.CON % 6;
-            vm.StatsVM.MPMax = AppService.Random.Next(8) + vm.StatsVM.INT % 6;
+            // Starting maximum is a random 0 to 7 plus CON / 6, so CON 14 gives 2 to 9.
+            vm.StatsVM.HPMax = AppService.Random.Next(8) + vm.StatsVM.CON / 6;
+            vm.StatsVM.MPMax = AppService.Random.Next(8) + vm.StatsVM.INT / 6;
             vm.EquipmentsVM.Weapon = "Sharp Stick";
             vm.TraitsVM.ExpBar.Value = 0d;
             vm.InventoryVM.Add("Gold", 0);
