@@ -98,16 +98,16 @@ namespace ProgressQuestMetro.VM
             {
                 ms -= Math.Max( task.Duration - task.Position, 0 );
                 string type = task.Type;
-                Finish( AppService.Split( type ?? "", 0 ), type, task.Duration/1000 );
+                Finish( type ?? "", task.Duration/1000 );
                 Next( type );
             }
             task.Position += ms;
             TaskBar.Value = task.Position;
         }
 
-        private void Finish( string kind, string type, int seconds )
+        private void Finish( string type, int seconds )
         {
-            switch( kind )
+            switch( AppService.Split( type, 0 ) )
             {
                 case "task":
                     Plot( seconds );
