@@ -85,8 +85,10 @@ namespace ProgressQuestMetro
 
         public void Start()
         {
-            // Each Start makes a new timer; Stop must run first or the old timer keeps ticking and
-            // time is counted twice.
+            // Each Start makes a new timer, so a running one is stopped first; else it keeps ticking
+            // and time is counted twice.
+            if (m_DispatcherTimer != null)
+                Stop();
             m_DispatcherTimer = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(0.1) };
             m_DispatcherTimer.Tick += new EventHandler(m_DispatcherTimer_Tick);
             m_DispatcherTimer.Start();
@@ -94,8 +96,8 @@ namespace ProgressQuestMetro
 
         void m_DispatcherTimer_Tick(object sender, EventArgs e)
         {
-            // The first tick after Start only records the time; lastTime is never cleared, so a
-            // resume feeds the whole paused interval on its next tick.
+            // The first tick after Start only records the time; Stop clears lastTime, as the load
+            // handler catches up the time away.
             var now = lastTime;
             var now2 = DateTime.Now;
             lastTime = now2;
@@ -110,11 +112,18 @@ namespace ProgressQuestMetro
         {
             m_DispatcherTimer.Tick -= m_DispatcherTimer_Tick;
             m_DispatcherTimer.Stop();
+            lastTime = null;
         }
 
         protected override void OnNavigatingFrom(NavigatingCancelEventArgs e)
         {
             Stop();
+            // Back leaves this page for good: it lets go of the app-wide events.
+            if (e.NavigationMode == NavigationMode.Back)
+            {
+                PhoneApplicationService.Current.Activated -= Current_Activated;
+                PhoneApplicationService.Current.Deactivated -= Current_Deactivated;
+            }
             // The save time must be stamped before saving so the next load can catch up the gap.
             m_Person.LastUpdateTime = DateTime.Now;
             DataStore.SavePerson(m_Person);
@@ -132,6 +141,9 @@ namespace ProgressQuestMetro
             // accepts for a periodic task.
             task.ExpirationTime = DateTime.Now + TimeSpan.FromDays(14) - TimeSpan.FromMinutes(1);
             task.Description = "Progress Quest - " + m_Person.Name;
+            // A task left from an earlier visit of this page would make Add fail and keep its old
+            // expiry.
+            RemoveAgent(task.Name);
             try
             {
                 ScheduledActionService.Add(task);

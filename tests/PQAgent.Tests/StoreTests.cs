@@ -52,7 +52,7 @@ namespace PQAgent.Tests
         }
 
         [Fact]
-        public void AgentLeavesANeverUpdatedHeroAsItWas()
+        public void AgentLeavesANeverUpdatedOrDeletedHeroAndCompletes()
         {
             var person = new Person();
             Hero.SoldOut( person );
@@ -65,6 +65,7 @@ namespace PQAgent.Tests
             Assert.Equal( 5, loaded.Q.Count );
             Assert.Equal( 0, loaded.FCurrentTask.Position );
             DataStore.DeletePerson( person.Id );
+            Assert.True( new ScheduledAgent().Invoke( new PeriodicTask( person.Id.ToString() ) ) );
         }
     }
 }

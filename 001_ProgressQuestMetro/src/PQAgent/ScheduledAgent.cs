@@ -19,7 +19,18 @@ namespace PQAgent
         /// </remarks>
         protected override void OnInvoke(ScheduledTask task)
         {
-            var person = DataStore.GetPerson(Guid.Parse(task.Name));
+            Person person;
+            try
+            {
+                person = DataStore.GetPerson(Guid.Parse(task.Name));
+            }
+            catch (InvalidOperationException)
+            {
+                // The hero was deleted or the data file can't be read: nothing to advance, but the
+                // scheduler must still be released.
+                NotifyComplete();
+                return;
+            }
 
             var vm = new NewGuyViewModel(person);
 
