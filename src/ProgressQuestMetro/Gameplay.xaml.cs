@@ -62,14 +62,14 @@ namespace ProgressQuestMetro
         {
             // The "user" query value must be a Guid string; a missing key or bad format throws
             // here before anything is shown.
-            var name = Guid.Parse(NavigationContext.QueryString["user"]);
-            m_ViewModel = new NewGuyViewModel(m_Person = DataStore.GetPerson(name));
+            var id = Guid.Parse(NavigationContext.QueryString["user"]);
+            m_ViewModel = new NewGuyViewModel(m_Person = DataStore.GetPerson(id));
             // Catches up on time spent away: a save last updated 90 seconds ago feeds 90000 ms
             // into the model in one tick.
             if (m_Person.LastUpdateTime.HasValue)
             {
-                TimeSpan ttt = DateTime.Now - m_Person.LastUpdateTime.Value;
-                m_ViewModel.TimerTick(ttt.TotalMilliseconds);
+                TimeSpan away = DateTime.Now - m_Person.LastUpdateTime.Value;
+                m_ViewModel.TimerTick(away.TotalMilliseconds);
             }
             DataContext = m_ViewModel;
             Start();
@@ -98,12 +98,12 @@ namespace ProgressQuestMetro
         {
             // The first tick after Start only records the time; Stop clears lastTime, as the load
             // handler catches up the time away.
-            var now = lastTime;
-            var now2 = DateTime.Now;
-            lastTime = now2;
-            if (now.HasValue)
+            var last = lastTime;
+            var now = DateTime.Now;
+            lastTime = now;
+            if (last.HasValue)
             {
-                var ms = (now2 - now.Value).TotalMilliseconds;
+                var ms = (now - last.Value).TotalMilliseconds;
                 m_ViewModel.TimerTick(ms);
             }
         }

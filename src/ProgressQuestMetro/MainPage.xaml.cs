@@ -72,9 +72,9 @@ namespace ProgressQuestMetro
         {
             // Copied to a local so a handler removed between the check and the call does not cause
             // a null call.
-            var polish = PropertyChanged;
-            if (polish != null)
-                polish(this, new PropertyChangedEventArgs(p));
+            var handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new PropertyChangedEventArgs(p));
         }
 
         private void ApplicationBarMenuItem_Click(object sender, EventArgs e)

@@ -221,9 +221,9 @@ namespace ProgressQuestMetro.Model
 
             public T Dequeue()
             {
-                T zat = Current.Value;
+                T value = Current.Value;
                 Current = Current.Next;
-                return zat;
+                return value;
             }
         }
     }
