@@ -44,10 +44,10 @@ namespace PQAgent
 
             // The elapsed span is taken before the timestamp is reset, e.g. last update 09:00, now
             // 09:30 gives 1,800,000 ms.
-            TimeSpan? time = DateTime.Now - person.LastUpdateTime;
+            TimeSpan time = DateTime.Now - person.LastUpdateTime.Value;
             person.LastUpdateTime = DateTime.Now;
 
-            vm.TimerTick(time.Value.TotalMilliseconds);
+            vm.TimerTick(time.TotalMilliseconds);
 
             DataStore.SavePerson(person);
 

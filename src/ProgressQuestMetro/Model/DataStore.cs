@@ -25,7 +25,7 @@ namespace ProgressQuestMetro.Model
                         return list;
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     return Enumerable.Empty<Person>();
                 }
@@ -72,7 +72,7 @@ namespace ProgressQuestMetro.Model
                     dcs.WriteObject(f, list);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
