@@ -52,9 +52,9 @@ namespace ProgressQuestMetro
             vm.Q("task|6|A shocking series of events leaves you alone and bewildered, but resolute");
             vm.Q("task|4|Drawing upon an unexpected reserve of determination, you set out on a long and dangerous journey");
             vm.Q("task|2|Loading");
-            // 26 equals the sum of the queued prologue durations: 10 + 6 + 6 + 4 + 0 counted
-            // through "Loading" 2... the plot bar length is tied to these entries, so change both
-            // together.
+            // 26 is the sum of the four prologue entries before "Loading", 10 + 6 + 6 + 4, so the
+            // prologue ends with the fourth; the plot bar length is tied to these entries, so change
+            // both together.
             vm.PlotBar.MaxValue = 26d;
             var plot = new Plot() { IsFinished = false, Name = "Prologue" };
             m_Person.Plots.Add(plot);
